@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Tiled2Unity
+{
+    public class TileLayer : Layer
+    {
+        
+    }
+}
