@@ -23,7 +23,7 @@ public class GhostSpawnScript : QuestNPCBehaviour
     protected override void Talk()
     {
         // The hasGhost flag stops repeat talks from spawning a second ghost.
-        if (npcQuest.GetQuestState() == Quest.State.Active && !PlayerBehaviour.instance.playerData.hasGhost)
+        if (npcQuest.GetQuestState() == Quest.State.Progress && !PlayerBehaviour.instance.playerData.hasGhost)
         {
             SpawnGhost();
             PlayerBehaviour.instance.playerData.hasGhost = true;
