@@ -1,0 +1,281 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+// One test for each job of the game, played through the example's scenes.
+public class JobTests
+{
+    [Fact]
+    public void Job01_SplashScreenLoadsTheMainMenuWhenItsTimerRunsOut()
+    {
+        using var play = new Play("SplashScreen");
+        Play.Frames(100);
+        Assert.Equal("SplashScreen", Play.Scene);
+        Play.Frames(30);
+        Assert.Equal("MainMenu", Play.Scene);
+    }
+
+    [Fact]
+    public void Job02_ScrollingTextTypesEachLineThenLoadsTheNextScene()
+    {
+        using var play = new Play("EndingText");
+        string[] lines = File.ReadAllText("Resources/TextAssets/EndingText.txt").Split('\n');
+        Play.Frames(6);
+        string typed = Play.Text("Story");
+        Assert.True(typed.Length > 1 && typed.Length < lines[0].Length && lines[0].StartsWith(typed));
+        Play.Press("Submit");
+        Assert.Equal(lines[0], Play.Text("Story"));
+        Play.Frames(65);
+        Assert.StartsWith(Play.Text("Story"), lines[1]);
+        Play.Frames(5 * lines[1].Length + 65);
+        Assert.Equal("Credits", Play.Scene);
+    }
+
+    [Fact]
+    public void Job03_MainMenuStartsANewGameAndShowsItsPanels()
+    {
+        using var play = new Play("MainMenu");
+        SaveLoadManager.saveSlot.playerStats = new PlayerData { currentGold = 999 };
+        Assert.False(Play.Find<UnityEngine.UI.Button>("Load").interactable);
+
+        Play.Find<ButtonBehaviour>("Credits").OnPointerEnter(new PointerEventData(EventSystem.current));
+        Assert.Equal("Credits", EventSystem.current.currentSelectedGameObject.name);
+        Assert.Equal("ButtonHover", Play.Sound);
+
+        Play.Click("Credits");
+        Assert.True(Play.Find("CreditsPanel").activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Input.PressKey(KeyCode.Escape);
+        Play.Frames(1);
+        Assert.Null(Play.Find("CreditsPanel"));
+        Assert.Equal(1f, Time.timeScale);
+
+        Play.Click("Quit");
+        Assert.NotNull(Play.Find("QuitPanel"));
+        Assert.Null(Play.Find("MainPanel"));
+        Play.Click("QuitYes");
+        Assert.True(Application.quitRequested);
+        Play.Click("QuitNo");
+        Assert.NotNull(Play.Find("MainPanel"));
+
+        Play.Click("NewGame");
+        Assert.Equal("ButtonClick", Play.Sound);
+        Play.Frames(1);
+        Assert.Equal("OpeningText", Play.Scene);
+        Assert.Null(SaveLoadManager.saveSlot.playerStats);
+    }
+
+    [Fact]
+    public void Job04_CancelPausesTheGameAndStopsTalk()
+    {
+        using var play = new Play("Village");
+        Play.Press("Cancel");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.NotNull(Play.Find("PausePanel"));
+        Assert.Empty(Play.Talk("Bob"));
+
+        Play.Click("Resume");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(Play.Find("PausePanel"));
+
+        Play.Touch("Bob");
+        Play.Press("Submit");
+        Play.Press("Cancel");
+        Play.Press("Jump");
+        Play.Frames(3);
+        Assert.True(PlayerUIManager.instance.GetTextBoxActive());
+        Play.Press("Cancel");
+        Assert.Equal(1f, Time.timeScale);
+        Play.Press("Jump");
+        Play.Press("Jump");
+        Assert.False(PlayerUIManager.instance.GetTextBoxActive());
+    }
+
+    [Fact]
+    public void Job05_PlayerWalksRunsBlocksAndRollsOncePerPress()
+    {
+        using var play = new Play("Village");
+        var player = PlayerBehaviour.instance;
+        var animator = player.GetComponent<Animator>();
+        Input.SetAxis("Horizontal", 1f);
+        Play.Frames(60);
+        Assert.Equal(3f, player.transform.position.x, 1);
+
+        Input.SetAxis("Run", 1f);
+        Play.Frames(60);
+        Assert.InRange(player.transform.position.x, 8.9f, 9f);
+        Input.SetAxis("Run", 0f);
+
+        Play.Press("Roll");
+        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Roll"));
+        Assert.Equal("Roll", Play.Sound);
+        Play.Frames(40);
+        Play.Press("Roll");
+        Assert.False(animator.GetCurrentAnimatorStateInfo(0).IsName("Roll"));
+
+        Input.SetAxis("Horizontal", 0f);
+        Input.SetAxis("Vertical", -1f);
+        Play.Frames(1);
+        Input.SetAxis("Vertical", 0f);
+        Play.Frames(1);
+        Assert.Equal(-1f, player.GetDirection().y);
+
+        Input.SetAxis("Block", 1f);
+        Play.Frames(1);
+        Assert.True(player.GetComponentInChildren<BoxCollider2D>().enabled);
+        Assert.True(animator.GetBool("Block"));
+    }
+
+    [Fact]
+    public void Job06_ComboPlaysAnAttackWithinChargeAndOpensItsLinks()
+    {
+        using var play = new Play("Village");
+        var animator = PlayerBehaviour.instance.GetComponent<Animator>();
+        var charge = PlayerUIManager.instance.chargeBar;
+        Play.Press("Fire2");
+        Assert.Equal(15f, charge.GetCurrentStamina());
+
+        Play.Press("Fire1");
+        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Slash"));
+        Assert.InRange(Play.Player.damage, 1, 2);
+        Assert.InRange(charge.GetCurrentStamina(), 12f, 12.1f);
+        Assert.Equal("Slash", Play.Sound);
+        Play.Press("Fire2");
+        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Spin"));
+        Assert.InRange(charge.GetCurrentStamina(), 7f, 7.1f);
+
+        Play.Frames(60);
+        Assert.InRange(charge.GetCurrentStamina(), 8.9f, 9.2f);
+        Play.Press("Fire2");
+        Assert.False(animator.GetCurrentAnimatorStateInfo(0).IsName("Spin"));
+    }
+
+    [Fact]
+    public void Job07_ShurikenFliesTheFacingWayUntilItsLifeTimeEnds()
+    {
+        using var play = new Play("Village");
+        Input.SetAxis("Vertical", 1f);
+        Play.Frames(1);
+        Input.SetAxis("Vertical", 0f);
+        float start = PlayerBehaviour.instance.transform.position.y;
+        Play.Press("Fire3");
+        Play.Frames(30);
+        var shuriken = Play.Find("Shuriken(Clone)");
+        Assert.Equal(start + 3f, shuriken.transform.position.y, 1);
+        Play.Frames(35);
+        Assert.True(shuriken == null);
+    }
+
+    [Fact]
+    public void Job08_EnemiesHurtCoinsPayAndDeathEndsTheGame()
+    {
+        using var play = new Play("Village");
+        Play.Touch("Slime");
+        Assert.Equal("4/5", Play.Text("Health"));
+        Assert.Equal("PlayerHit", Play.Sound);
+        PlayerBehaviour.instance.AdjustHealth(5);
+        Assert.Equal(5, Play.Player.CurrentHealth);
+
+        Play.Touch("Coin");
+        Assert.Equal(100, Play.Player.currentGold);
+        Assert.Equal("100G", Play.Text("Gold"));
+        Play.Frames(1);
+        Assert.Null(Play.Find("Coin"));
+
+        PlayerBehaviour.instance.AdjustHealth(-4);
+        Play.Touch("Slime", false);
+        Play.Touch("Slime");
+        Assert.True(PlayerBehaviour.instance.GetComponent<Animator>().GetBool("Death"));
+        Assert.Equal("PlayerDeath", Play.Sound);
+        Play.Frames(80);
+        Assert.Equal("Village", Play.Scene);
+        Play.Frames(20);
+        Assert.Equal("GameOver", Play.Scene);
+        Play.Frames(1);
+        Assert.True(PlayerBehaviour.instance == null && PlayerUIManager.instance == null);
+        Assert.Null(Play.Find("Player"));
+    }
+
+    [Fact]
+    public void Job09_SavePointSavesAndLoadRestoresTheGame()
+    {
+        using var play = new Play("Village");
+        Play.Talk("Anna");
+        Play.Talk("Bob");
+        Play.Touch("Chest");
+        Play.Press("Submit");
+        Play.Press("Jump");
+        PlayerBehaviour.instance.AdjustHealth(-2);
+        PlayerBehaviour.instance.transform.position = new Vector3(0f, 5f);
+        Play.Touch("SavePoint");
+        Assert.True(Play.Find<ParticleSystem>("SavePoint").isPlaying);
+        Play.Press("Submit");
+        Assert.Equal("Game saved!", Play.Text("SaveText"));
+        Assert.True(File.Exists(play.SaveFile));
+
+        Play.Load("MainMenu");
+        Play.Frames(1);
+        Play.Click("Load");
+        Play.Frames(3);
+        Assert.Equal("Village", Play.Scene);
+        Assert.Equal(5f, PlayerBehaviour.instance.transform.position.y);
+        Assert.Equal(3, Play.Player.CurrentHealth);
+        Assert.Equal(50, Play.Player.currentGold);
+        Assert.Equal(1, Play.Items("Herb"));
+        Assert.Equal(Quest.State.Complete, Play.Quest("Say Hello").GetQuestState());
+        Assert.Equal(1, Play.Quest("Say Hello").requirements[0].counter);
+        Assert.Equal(ChestState.Opened, ChestBehaviour.chestData.chests["VillageChest"]);
+    }
+
+    [Fact]
+    public void Job10_DoorwaysLoadTheirSceneAtTheMatchingWaypoint()
+    {
+        using var play = new Play("Village");
+        Assert.False(Play.Find<Collider2D>("LockedDoor").enabled);
+        Play.Touch("ForestDoor");
+        Play.Frames(2);
+        Assert.Equal("Forest", Play.Scene);
+        Assert.Equal(-9f, PlayerBehaviour.instance.transform.position.x);
+        Assert.Equal("DoorOpen", Play.Sound);
+
+        Play.Touch("VillageDoor");
+        Play.Frames(1);
+        Assert.Equal(0f, Time.timeScale);
+        Play.Click("No");
+        Play.Frames(1);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(Play.Find("WarnMessage(Clone)"));
+
+        Play.Touch("VillageDoor", false);
+        Play.Touch("VillageDoor");
+        Play.Frames(1);
+        Play.Click("Yes");
+        Play.Frames(2);
+        Assert.Equal("Village", Play.Scene);
+        Assert.Equal(9f, PlayerBehaviour.instance.transform.position.x);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void Job11_NpcDialogueShowsNamePortraitAndLinesAndHoldsThePlayer()
+    {
+        using var play = new Play("Village");
+        Play.Touch("Bob");
+        Play.Press("Submit");
+        Play.Frames(1);
+        Assert.Equal("Bob", Play.Text("Name"));
+        Assert.Equal("Bob", Play.Find<UnityEngine.UI.Image>("Portrait").sprite.name);
+        Assert.Equal("Hello there, traveller!", Play.Text("Dialogue"));
+        Input.SetAxis("Horizontal", 1f);
+        Play.Frames(10);
+        Assert.Equal(0f, PlayerBehaviour.instance.transform.position.x);
+        Play.Press("Jump");
+        Play.Frames(1);
+        Assert.Equal("The mayor has been looking worried lately.", Play.Text("Dialogue"));
+        Play.Press("Jump");
+        Assert.False(PlayerUIManager.instance.GetTextBoxActive());
+        Play.Frames(10);
+        Assert.True(PlayerBehaviour.instance.transform.position.x > 0f);
+    }
+}
