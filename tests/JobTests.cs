@@ -278,4 +278,260 @@ public class JobTests
         Play.Frames(10);
         Assert.True(PlayerBehaviour.instance.transform.position.x > 0f);
     }
+
+    [Fact]
+    public void Job12_QuestsStartCountRewardUnlockAndMoveOnToTheirLink()
+    {
+        using var play = new Play("Village");
+        var icon = Play.Find("Anna").GetComponentInChildren<SpriteRenderer>();
+        Assert.Equal("QuestStart", icon.sprite.name);
+        Assert.Equal("Could you say hello to Bob for me?", Play.Talk("Anna")[0]);
+        Assert.Equal("Say Hello", Play.Text("QuestName"));
+        Assert.Equal("Talk to Bob 0/ 1\n", Play.Text("Progress"));
+        Assert.Equal("QuestProgress", icon.sprite.name);
+        Assert.Equal(Quest.State.Locked, Play.Quest("Smith's Errand").GetQuestState());
+
+        Play.Talk("Bob");
+        Assert.Equal("Talk to Bob 1/ 1\n", Play.Text("Progress"));
+        Assert.Equal("QuestComplete", icon.sprite.name);
+        Assert.Equal("Thank you! Take this.", Play.Talk("Anna")[0]);
+        Assert.Equal("150G", Play.Text("Gold"));
+        Assert.Equal(1, Play.Items("Health Potion"));
+        Assert.Null(Play.Find("QuestName"));
+        Assert.Equal(Quest.State.TurnedIn, Play.Quest("Say Hello").GetQuestState());
+        Assert.Equal("I lost my ring on the road. Would you find it?", Play.Talk("Anna")[0]);
+
+        Assert.Equal("Tell Anna her order is ready.", Play.Talk("Smith")[0]);
+        Play.Talk("Anna");
+        Assert.Equal("Good work. Come back tomorrow.", Play.Talk("Smith")[0]);
+        Assert.Equal(Quest.State.Start, Play.Quest("Smith's Errand").GetQuestState());
+        Assert.Equal("170G", Play.Text("Gold"));
+    }
+
+    [Fact]
+    public void Job13_TimedQuestCountsDownOutsideDialogueAndFails()
+    {
+        using var play = new Play("Village");
+        var quest = (TimerQuest)Play.Quest("Genki's Cure");
+        Play.Touch("Genki");
+        Play.Press("Submit");
+        Play.Frames(60);
+        Assert.Equal(30f, quest.timer);
+        Play.Press("Jump");
+        Play.Frames(60);
+        Assert.InRange(quest.timer, 28.9f, 29.1f);
+        Assert.StartsWith("Bring a herb 0/ 1\n\nTime left: 2", Play.Text("Progress"));
+
+        Play.Frames(30 * 60);
+        Assert.Equal(Quest.State.Failed, quest.GetQuestState());
+        Assert.EndsWith("Quest failed!</color>", Play.Text("Progress"));
+        Assert.True(Play.Find<Animator>("Genki").GetBool("KnockedOut"));
+        Assert.Equal("You were too late...", Play.Talk("Genki")[0]);
+        Assert.Null(Play.Find("QuestName"));
+    }
+
+    [Fact]
+    public void Job14_LootFillsTheInventoryAndPotionsAreUsedFromItsSlots()
+    {
+        using var play = new Play("Village");
+        Play.Touch("Ring");
+        Assert.Equal("CollectItem", Play.Sound);
+        Play.Frames(1);
+        Assert.Null(Play.Find("Ring"));
+        ItemManager.instance.AddItem("Health Potion");
+        ItemManager.instance.AddItem("Max Potion");
+        PlayerBehaviour.instance.AdjustHealth(-3);
+
+        Play.Press("Inventory");
+        Assert.Equal("1", Play.Text("Count0"));
+        var ring = Play.Find<InventorySlot>("Slot0");
+        ring.OnSelect();
+        Assert.Equal("Ring\nis a silver ring.\n40G", Play.Text("ToolTip"));
+
+        Play.Click("Slot1");
+        Assert.Equal("4/5", Play.Text("Health"));
+        Assert.False(ItemManager.instance.imData.currentItems.ContainsKey("Health Potion"));
+        Assert.Equal("Max Potion", Play.Find<InventorySlot>("Slot1").item.itemName);
+        Play.Click("Slot1");
+        Assert.Equal("4/6", Play.Text("Health"));
+        Assert.Null(Play.Find<InventorySlot>("Slot1").item);
+
+        Play.Press("Inventory");
+        Assert.Null(Play.Find("Inventory(Clone)"));
+    }
+
+    [Fact]
+    public void Job15_ChestsGiveTheirItemOrGoldOnceAndStayOpen()
+    {
+        using var play = new Play("Village");
+        Play.Touch("Chest");
+        Play.Press("Submit");
+        Assert.Equal("You have obtained: Herb", Play.Text("ChestText"));
+        Assert.Equal(1, Play.Items("Herb"));
+        Assert.Equal("OpenChest", Play.Sound);
+        Assert.Equal("ChestOpen", Play.Find<SpriteRenderer>("Chest").sprite.name);
+        Play.Press("Jump");
+        Assert.Null(Play.Find("ChestWindow(Clone)"));
+        Play.Touch("Chest", false);
+
+        Play.Touch("GoldChest");
+        Play.Press("Submit");
+        Assert.Equal("You have obtained: 30Gold!", Play.Text("ChestText"));
+        Assert.Equal(80, Play.Player.currentGold);
+        Play.Press("Jump");
+
+        Play.Load("Village");
+        Play.Touch("Chest");
+        Play.Press("Submit");
+        Assert.Null(Play.Find("ChestWindow(Clone)"));
+        Assert.Equal(1, Play.Items("Herb"));
+        Assert.Equal("ChestOpen", Play.Find<SpriteRenderer>("Chest").sprite.name);
+    }
+
+    [Fact]
+    public void Job16_ShopSellsWhenGoldSufficesAndSaysSoWhenItDoesNot()
+    {
+        using var play = new Play("Village");
+        Play.Touch("Max Potion");
+        Play.Press("Submit");
+        Assert.Equal("Purchase Max Potion for 80G? It raises max health by 1.", Play.Text("ShopText"));
+        Play.Frames(1);
+        Play.Click("Yes");
+        Assert.Equal("You don't have enough money!", Play.Text("ShopText"));
+        Assert.Equal("...My bad", Play.Text("NoText"));
+        Assert.Null(Play.Find("Yes"));
+        Input.SetAxis("Horizontal", 1f);
+        Play.Frames(3);
+        Input.SetAxis("Horizontal", 0f);
+        Assert.Equal("No", EventSystem.current.currentSelectedGameObject.name);
+        Assert.Equal(0f, PlayerBehaviour.instance.transform.position.x);
+        Play.Click("No");
+        Assert.Null(Play.Find("ShopBox"));
+        Play.Touch("Max Potion", false);
+
+        Play.Touch("Health Potion");
+        Play.Press("Submit");
+        Play.Click("Yes");
+        Assert.Equal(20, Play.Player.currentGold);
+        Assert.Equal(1, Play.Items("Health Potion"));
+        Assert.Equal("ItemBought", Play.Sound);
+        Play.Frames(1);
+        Assert.Null(Play.Find("Health Potion"));
+
+        Play.Touch("Max Potion");
+        Play.Press("Submit");
+        Play.Press("Cancel");
+        Play.Frames(1);
+        Assert.Null(Play.Find("ShopBox"));
+    }
+
+    [Fact]
+    public void Job17_TheMayorsQuestBringsAGhostThatShootsAndSpeaks()
+    {
+        using var play = new Play("Village");
+        var ghost = PlayerBehaviour.instance.GetGhostObj();
+        Play.Talk("Mayor");
+        Assert.False(ghost.activeSelf);
+        Play.Talk("Mayor");
+        Assert.True(ghost.activeSelf);
+        Assert.Equal(-1f, ghost.transform.position.x);
+        Assert.NotNull(Play.Find("GhostParticles(Clone)"));
+
+        Play.Frames(1);
+        ghost.SendMessage("OnTriggerEnter2D", Play.Find<Collider2D>("Slime"));
+        Play.Frames(65);
+        var bullet = Play.Find<Rigidbody2D>("GhostBullet(Clone)");
+        Assert.InRange(bullet.velocity.x, 4.4f, 4.5f);
+        Assert.InRange(bullet.velocity.y, -2.3f, -2.2f);
+        Play.Frames(125);
+        Assert.Null(Play.Find("GhostBullet(Clone)"));
+        Play.Frames(60);
+        Assert.NotNull(Play.Find("GhostBullet(Clone)"));
+
+        Play.Touch("GhostTrigger");
+        Assert.Equal("I used to live in the mayor's house...", Play.Text("BubbleText"));
+        Play.Frames(185);
+        Assert.Null(Play.Find("GhostBubble"));
+    }
+
+    [Fact]
+    public void Job18_ScreensFadeInAtSceneStartAndOutOnCall()
+    {
+        using var play = new Play("Village");
+        var screen = PlayerUIManager.instance.fadeScreen;
+        Assert.InRange(screen.alpha, 0.9f, 1f);
+        Play.Frames(80);
+        Assert.Equal(0f, screen.alpha);
+        FadeScreenBehaviour.instance.CallFadeOut();
+        Play.Frames(40);
+        Assert.InRange(screen.alpha, 0.4f, 0.7f);
+        Play.Frames(40);
+        Assert.Equal(1f, FadeScreenBehaviour.instance.GetAlphaValue());
+    }
+
+    [Fact]
+    public void Job19_UiHelpersDragSwitchAxesAndShowWhilePlayerIsInside()
+    {
+        using var play = new Play("Village");
+        var window = PlayerUIManager.instance.inventory.GetComponent<MoveUIWindow>();
+        window.transform.position = new Vector3(100f, 100f);
+        window.OnBeginDrag(new PointerEventData(EventSystem.current) { position = new Vector2(110f, 120f) });
+        window.OnDrag(new PointerEventData(EventSystem.current) { position = new Vector2(210f, 320f) });
+        Assert.Equal(200f, window.transform.position.x);
+        Assert.Equal(300f, window.transform.position.y);
+
+        var module = Play.Find<StandaloneInputModule>("EventSystem");
+        Play.Press("Inventory");
+        Play.Frames(1);
+        Assert.Equal("VerticalUI", module.verticalAxis);
+        Play.Press("Inventory");
+        Play.Frames(1);
+        Assert.Equal("Vertical", module.verticalAxis);
+
+        var icon = Play.Find<SpriteRenderer>("TutorialButton");
+        Assert.False(icon.enabled);
+        Play.Touch("TutorialButton");
+        Assert.True(icon.enabled);
+        Play.Touch("TutorialButton", false);
+        Assert.False(icon.enabled);
+
+        var particles = Play.Find<ParticleSystem>("SavePoint");
+        Play.Touch("SavePoint");
+        Assert.True(particles.isPlaying);
+        Play.Touch("SavePoint", false);
+        Assert.True(particles.isStopped);
+    }
+
+    [Fact]
+    public void Job20_MapRuntimeAnimatesTilesSetsOpacityAndWarnsOfLeftovers()
+    {
+        using var play = new Play("Village");
+        var water = Play.Find("Water");
+        var tile = water.GetComponent<MeshRenderer>();
+        Assert.True(tile.enabled);
+        Play.Frames(30);
+        Assert.False(tile.enabled);
+        Play.Frames(30);
+        Assert.True(tile.enabled);
+
+        var block = new MaterialPropertyBlock();
+        tile.GetPropertyBlock(block);
+        Assert.Equal(0.8f, block.GetColor("_Color").a);
+        Assert.Same(tile, Tiled2Unity.GameObjectExtensions.GetOrAddComponent<MeshRenderer>(water));
+        Assert.Single(water.GetComponents<MeshRenderer>());
+
+        var console = System.Console.Out;
+        var log = new StringWriter();
+        System.Console.SetOut(log);
+        try
+        {
+            water.AddComponent<Tiled2Unity.ImportBehaviour>();
+            Play.Frames(2);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.Equal(2, log.ToString().Split("left in scene after importing").Length - 1);
+    }
 }
