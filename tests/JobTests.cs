@@ -26,9 +26,10 @@ public class JobTests
         Assert.True(typed.Length > 1 && typed.Length < lines[0].Length && lines[0].StartsWith(typed));
         Play.Press("Submit");
         Assert.Equal(lines[0], Play.Text("Story"));
-        Play.Frames(65);
-        Assert.StartsWith(Play.Text("Story"), lines[1]);
-        Play.Frames(5 * lines[1].Length + 65);
+        Play.Press("Submit");
+        Play.Frames(60);
+        Assert.Equal("EndingText", Play.Scene);
+        Play.Frames(5);
         Assert.Equal("Credits", Play.Scene);
     }
 
