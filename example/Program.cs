@@ -6,10 +6,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 // The start: builds the scenes and plays the game from one typed command a line. After each
-// command the screen is the active scene, when it changed, and every shown text that changed.
+// command the screen is the active scene and the hero's position, when they changed, and every
+// shown text that changed.
 public static class Program
 {
-    static string scene = "";
+    static string scene = "", position = "";
     static readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
 
     public static void Main()
@@ -72,17 +73,19 @@ public static class Program
     {
         string active = SceneManager.GetActiveScene().name;
         if (active != scene) Console.WriteLine("== " + (scene = active));
+        string now = PlayerBehaviour.instance == null ? "" : PlayerBehaviour.instance.transform.position.ToString();
+        if (now != position && (position = now) != "") Console.WriteLine("Player at " + now);
 
-        var now = new Dictionary<Text, string>();
+        var texts = new Dictionary<Text, string>();
         foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
         {
             if (!text.IsActive()) continue;
             string before;
             if (!shown.TryGetValue(text, out before) || before != text.text)
                 Console.WriteLine(text.name + ": " + text.text.Replace("\n", " / "));
-            now[text] = text.text;
+            texts[text] = text.text;
         }
         shown.Clear();
-        foreach (var pair in now) shown[pair.Key] = pair.Value;
+        foreach (var pair in texts) shown[pair.Key] = pair.Value;
     }
 }

@@ -12,7 +12,7 @@ using Xunit;
 // and leaves the stand-in as it found it. A script's exception fails the test.
 public sealed class Play : IDisposable
 {
-    readonly string folder = Directory.CreateTempSubdirectory().FullName;
+    readonly string folder = Directory.CreateTempSubdirectory().FullName, dataPath = Application.persistentDataPath;
 
     public Play(string scene)
     {
@@ -74,6 +74,7 @@ public sealed class Play : IDisposable
     {
         var error = Engine.lastException;
         Engine.Reset();
+        Application.persistentDataPath = dataPath;
         Directory.Delete(folder, true);
         Assert.Null(error);
     }
