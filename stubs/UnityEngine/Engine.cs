@@ -156,7 +156,7 @@ namespace UnityEngine
             }
         }
 
-        static void Report(Exception e)
+        internal static void Report(Exception e)
         {
             lastException = e;
             Debug.LogError(e);

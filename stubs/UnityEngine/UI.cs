@@ -30,7 +30,8 @@ namespace UnityEngine.Events
             {
                 int count = call.argument == null ? 0 : 1;
                 var m = Array.Find(call.target.GetType().GetMethods(), mi => mi.Name == call.method && mi.GetParameters().Length == count);
-                m.Invoke(call.target, count == 0 ? null : new[] { Convert.ChangeType(call.argument, m.GetParameters()[0].ParameterType) });
+                try { m.Invoke(call.target, count == 0 ? null : new[] { Convert.ChangeType(call.argument, m.GetParameters()[0].ParameterType) }); }
+                catch (System.Reflection.TargetInvocationException e) { Engine.Report(e.InnerException); }
             }
         }
     }
