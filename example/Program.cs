@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public static class Program
 {
     static string scene = "", position = "";
-    static readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
+    static Dictionary<Text, string> shown = new Dictionary<Text, string>();
 
     public static void Main()
     {
@@ -85,7 +85,6 @@ public static class Program
                 Console.WriteLine(text.name + ": " + text.text.Replace("\n", " / "));
             texts[text] = text.text;
         }
-        shown.Clear();
-        foreach (var pair in texts) shown[pair.Key] = pair.Value;
+        shown = texts;
     }
 }

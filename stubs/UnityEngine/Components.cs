@@ -18,10 +18,10 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        readonly Dictionary<string, Color> block = new Dictionary<string, Color>();
+        readonly MaterialPropertyBlock block = new MaterialPropertyBlock();
 
         public void SetPropertyBlock(MaterialPropertyBlock properties) { properties.CopyTo(block); }
-        public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.colors.Clear(); foreach (var p in block) dest.colors[p.Key] = p.Value; }
+        public void GetPropertyBlock(MaterialPropertyBlock dest) { block.CopyTo(dest); }
     }
 
     public class SpriteRenderer : Renderer { public Sprite sprite; }
@@ -35,10 +35,10 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { colors[name] = value; }
         public Color GetColor(string name) { Color c; colors.TryGetValue(name, out c); return c; }
 
-        internal void CopyTo(Dictionary<string, Color> target)
+        internal void CopyTo(MaterialPropertyBlock target)
         {
-            target.Clear();
-            foreach (var p in colors) target[p.Key] = p.Value;
+            target.colors.Clear();
+            foreach (var p in colors) target.colors[p.Key] = p.Value;
         }
     }
 

@@ -127,7 +127,8 @@ namespace UnityEngine
         // Leaves no object, routine, input or scene behind; prefabs and scene builders stay.
         public static void Reset()
         {
-            foreach (var go in live.ToArray()) Erase(go);
+            foreach (var go in live.ToArray())
+                if (go.transform.parent == null) Erase(go);
             coroutines.Clear();
             doomed.Clear();
             contacts.Clear();

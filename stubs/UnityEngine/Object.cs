@@ -34,14 +34,7 @@ namespace UnityEngine
             (target as GameObject ?? ((Component)target).gameObject).persistent = true;
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var go in Engine.live)
-                if (go.activeInHierarchy)
-                    foreach (var c in go.components)
-                        if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
+        public static Object FindObjectOfType(Type type) { return Array.Find(FindObjectsOfType<Component>(), type.IsInstanceOfType); }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
