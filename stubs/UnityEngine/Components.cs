@@ -42,21 +42,24 @@ namespace UnityEngine
         }
     }
 
-    // The sound device stands in: a source keeps the clip it last played.
+    // The sound device stands in: a source keeps the clip it last played, and every clip played
+    // waits in played until the host empties it.
     public class AudioSource : Behaviour
     {
+        public static readonly List<AudioClip> played = new List<AudioClip>();
         public AudioClip lastPlayed { get; private set; }
-        public void PlayOneShot(AudioClip clip) { lastPlayed = clip; }
+        public void PlayOneShot(AudioClip clip) { lastPlayed = clip; played.Add(clip); }
     }
 
     public class Animator : Behaviour
     {
         // Host hooks: the state the animator rests in, how long a played state lasts, and the
-        // animation events (a state's method, sent to the object when the state plays).
+        // animation events (a state's method, sent to the object when the state plays); the
+        // parameters and the current state are read back.
         public string defaultState = "Idle";
         public float stateLength = 0.5f;
         public readonly Dictionary<string, string> events = new Dictionary<string, string>();
-        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        public readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
         string playing;
         float playedAt;
 
@@ -75,11 +78,16 @@ namespace UnityEngine
         public float GetFloat(string name) { float v; parameters.TryGetValue(name, out v); return v; }
 
         // A played state goes back to the default state after its length.
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        public string currentState
         {
-            if (playing != null && Time.time - playedAt >= stateLength) playing = null;
-            return new AnimatorStateInfo(playing ?? defaultState, stateLength);
+            get
+            {
+                if (playing != null && Time.time - playedAt >= stateLength) playing = null;
+                return playing ?? defaultState;
+            }
         }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(currentState, stateLength); }
     }
 
     public struct AnimatorStateInfo

@@ -1,10 +1,12 @@
 // Stand-in for the game engine's own loop, not engine API: the host runs frames, registers scene
-// builders and prefabs, says when objects touch (there is no physics) and clicks buttons.
+// builders and prefabs, says when objects touch (there is no physics), clicks buttons and moves
+// the pointer: what the event system delivers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -28,7 +30,7 @@ namespace UnityEngine
         {
             frameCount++;
             Time.time += Time.deltaTime;
-            ForEachScript(m => !m.started, m => { m.started = true; Send(m, "Start"); });
+            StartNew();
             if (Time.timeScale > 0)
             {
                 ForEachScript(m => m.started, m => Send(m, "FixedUpdate"));
@@ -45,6 +47,9 @@ namespace UnityEngine
             Input.EndFrame();
             if (pendingScene != null) SwitchScene();
         }
+
+        // A new script starts before any input of the frame can reach it.
+        static void StartNew() { ForEachScript(m => !m.started, m => { m.started = true; Send(m, "Start"); }); }
 
         static void ForEachScript(Func<MonoBehaviour, bool> when, Action<MonoBehaviour> act)
         {
@@ -121,8 +126,39 @@ namespace UnityEngine
         // What a pointer click on the button does.
         public static void Click(Button button)
         {
+            StartNew();
             if (button.interactable && button.isActiveAndEnabled) button.onClick.Invoke();
         }
+
+        // What the event system delivers to an active object: the pointer enters or leaves it.
+        public static void Pointer(GameObject go, bool enter)
+        {
+            StartNew();
+            foreach (var trigger in go.GetComponents<EventTrigger>())
+                if (trigger.isActiveAndEnabled)
+                {
+                    if (enter) trigger.OnPointerEnter(new PointerEventData(EventSystem.current));
+                    else trigger.pointerExit.Invoke();
+                }
+        }
+
+        public static void Select(GameObject go)
+        {
+            StartNew();
+            EventSystem.current.SetSelectedGameObject(go);
+        }
+
+        // The pointer drags an active object from one screen point to another.
+        public static void Drag(GameObject go, Vector2 from, Vector2 to)
+        {
+            StartNew();
+            if (!go.activeInHierarchy) return;
+            foreach (var handler in go.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(new PointerEventData(EventSystem.current) { position = from });
+            foreach (var handler in go.GetComponents<IDragHandler>()) handler.OnDrag(new PointerEventData(EventSystem.current) { position = to });
+        }
+
+        // A live object by name, the active one first.
+        public static GameObject Find(string name) { return GameObject.Find(name) ?? live.Find(g => g.name == name); }
 
         // Leaves no object, routine, input or scene behind; prefabs and scene builders stay.
         public static void Reset()
@@ -135,6 +171,7 @@ namespace UnityEngine
             activeScene = "";
             pendingScene = null;
             lastException = null;
+            AudioSource.played.Clear();
             Time.timeScale = 1f;
             Time.time = 0f;
             Input.Clear();

@@ -75,12 +75,20 @@ namespace UnityEngine.EventSystems
         public GameObject currentSelectedGameObject { get; private set; }
 
         void OnEnable() { current = this; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+
+        // The new selection's EventTriggers get their select event.
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            currentSelectedGameObject = selected;
+            if (selected != null)
+                foreach (var trigger in selected.GetComponents<EventTrigger>()) trigger.select.Invoke();
+        }
     }
 
     public class EventTrigger : MonoBehaviour
     {
         public Events.UnityEvent pointerEnter = new Events.UnityEvent();
+        public Events.UnityEvent pointerExit = new Events.UnityEvent(), select = new Events.UnityEvent();
         public virtual void OnPointerEnter(PointerEventData eventData) { pointerEnter.Invoke(); }
     }
 
