@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // The prefabs, as the engine's prefab files would hold them; the ones that src/ loads are under
@@ -65,9 +66,13 @@ public static class Prefabs
         var slots = Build.Object("Slots", inventory.transform, typeof(ItemUIManager));
         for (int i = 0; i < 8; i++)
         {
-            var slot = Build.Object("Slot" + i, slots.transform, typeof(Image), typeof(InventorySlot));
+            var slot = Build.Object("Slot" + i, slots.transform, typeof(Image), typeof(InventorySlot), typeof(EventTrigger)).GetComponent<InventorySlot>();
             Build.Label("Count" + i, slot.transform);
-            slot.AddComponent<Button>().onClick.AddCall(slot.GetComponent<InventorySlot>(), "OnUse");
+            slot.gameObject.AddComponent<Button>().onClick.AddCall(slot, "OnUse");
+            var trigger = slot.GetComponent<EventTrigger>();
+            trigger.pointerEnter.AddCall(slot, "OnHover");
+            trigger.pointerExit.AddCall(slot, "OnExit");
+            trigger.select.AddCall(slot, "OnSelect");
         }
         return inventory;
     }

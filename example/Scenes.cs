@@ -169,7 +169,7 @@ public static class Scenes
         var npc = Npc<T>(name, x, y);
         npc.gameObject.AddComponent<Animator>();
         npc.questName = quest;
-        var icon = Build.Object("Icon", npc.transform, typeof(SpriteRenderer), typeof(QuestIconBehaviour)).GetComponent<QuestIconBehaviour>();
+        var icon = Build.Object(name + "Icon", npc.transform, typeof(SpriteRenderer), typeof(QuestIconBehaviour)).GetComponent<QuestIconBehaviour>();
         icon.startIcon = Build.Sprite("QuestStart");
         icon.progressIcon = Build.Sprite("QuestProgress");
         icon.completeIcon = Build.Sprite("QuestComplete");
