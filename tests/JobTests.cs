@@ -40,7 +40,7 @@ public class JobTests
         SaveLoadManager.saveSlot.playerStats = new PlayerData { currentGold = 999 };
         Assert.False(Play.Find<UnityEngine.UI.Button>("Load").interactable);
 
-        Play.Find<ButtonBehaviour>("Credits").OnPointerEnter(new PointerEventData(EventSystem.current));
+        Engine.Pointer(Play.Find("Credits"), true);
         Assert.Equal("Credits", EventSystem.current.currentSelectedGameObject.name);
         Assert.Equal("ButtonHover", Play.Sound);
 
@@ -250,7 +250,6 @@ public class JobTests
 
         Play.Touch("VillageDoor", false);
         Play.Touch("VillageDoor");
-        Play.Frames(1);
         Play.Click("Yes");
         Play.Frames(2);
         Assert.Equal("Village", Play.Scene);
@@ -345,9 +344,12 @@ public class JobTests
 
         Play.Press("Inventory");
         Assert.Equal("1", Play.Text("Count0"));
-        var ring = Play.Find<InventorySlot>("Slot0");
-        ring.OnSelect();
+        Engine.Select(Play.Find("Slot0"));
         Assert.Equal("Ring\nis a silver ring.\n40G", Play.Text("ToolTip"));
+        Engine.Pointer(Play.Find("Slot0"), false);
+        Assert.Null(Play.Find("ToolTip"));
+        Engine.Pointer(Play.Find("Slot1"), true);
+        Assert.StartsWith("Health Potion\n", Play.Text("ToolTip"));
 
         Play.Click("Slot1");
         Assert.Equal("4/5", Play.Text("Health"));
@@ -439,7 +441,7 @@ public class JobTests
         Assert.NotNull(Play.Find("GhostParticles(Clone)"));
 
         Play.Frames(1);
-        ghost.SendMessage("OnTriggerEnter2D", Play.Find<Collider2D>("Slime"));
+        Engine.Touch(ghost, Play.Find("Slime"));
         Play.Frames(65);
         var bullet = Play.Find<Rigidbody2D>("GhostBullet(Clone)");
         Assert.InRange(bullet.velocity.x, 4.4f, 4.5f);
@@ -474,17 +476,15 @@ public class JobTests
     public void Job19_UiHelpersDragSwitchAxesAndShowWhilePlayerIsInside()
     {
         using var play = new Play("Village");
-        var window = PlayerUIManager.instance.inventory.GetComponent<MoveUIWindow>();
-        window.transform.position = new Vector3(100f, 100f);
-        window.OnBeginDrag(new PointerEventData(EventSystem.current) { position = new Vector2(110f, 120f) });
-        window.OnDrag(new PointerEventData(EventSystem.current) { position = new Vector2(210f, 320f) });
-        Assert.Equal(200f, window.transform.position.x);
-        Assert.Equal(300f, window.transform.position.y);
-
         var module = Play.Find<StandaloneInputModule>("EventSystem");
         Play.Press("Inventory");
         Play.Frames(1);
         Assert.Equal("VerticalUI", module.verticalAxis);
+        var window = PlayerUIManager.instance.inventory;
+        window.transform.position = new Vector3(100f, 100f);
+        Engine.Drag(window, new Vector2(110f, 120f), new Vector2(210f, 320f));
+        Assert.Equal(200f, window.transform.position.x);
+        Assert.Equal(300f, window.transform.position.y);
         Play.Press("Inventory");
         Play.Frames(1);
         Assert.Equal("Vertical", module.verticalAxis);
