@@ -31,9 +31,8 @@ public class FontAnimation : MonoBehaviour {
 
     // function to handle skipping of the animation
     void Update () {
-		// GetAxisRaw is read every frame rather than on press. Holding Submit therefore completes
-		// the line on one frame and advances on the next.
-		if (Input.GetAxisRaw ("Submit") > 0) {
+		// GetButtonDown is true only on the frame Submit goes down, so a held button acts once.
+		if (Input.GetButtonDown ("Submit")) {
 			if(!skipAnimation) {
 				textObject.text = currentLine;
 				// Making printLetter the full line ends the typing loop, which then waits
@@ -42,8 +41,13 @@ public class FontAnimation : MonoBehaviour {
 
 				skipAnimation = true;
 			} else {
+				// The wait for the next line is cut short: typing starts again on the next line.
+				StopAllCoroutines ();
+				textObject.text = string.Empty;
+				printLetter = string.Empty;
 				lineIndex++;
 				skipAnimation = false;
+				StartCoroutine (DisplayChar ());
 			}
 		}
 	}
@@ -74,6 +78,7 @@ public class FontAnimation : MonoBehaviour {
 			printLetter = string.Empty;
 			
 			lineIndex++;
+			skipAnimation = false;
 		}
 
 		// The next scene loads only after the last line has been shown.

@@ -24,12 +24,15 @@ public class JobTests
         Play.Frames(6);
         string typed = Play.Text("Story");
         Assert.True(typed.Length > 1 && typed.Length < lines[0].Length && lines[0].StartsWith(typed));
+        Input.SetAxis("Submit", 1f);
         Play.Press("Submit");
+        Play.Frames(10);
+        Input.SetAxis("Submit", 0f);
         Assert.Equal(lines[0], Play.Text("Story"));
-        Play.Press("Submit");
         Play.Frames(60);
-        Assert.Equal("EndingText", Play.Scene);
-        Play.Frames(5);
+        Play.Press("Submit");
+        Assert.Equal(lines[1], Play.Text("Story"));
+        Play.Press("Submit");
         Assert.Equal("Credits", Play.Scene);
     }
 

@@ -198,6 +198,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return Engine.Send(this, methodName) as Coroutine; }
         public void StopCoroutine(Coroutine routine) { Engine.coroutines.Remove(routine); }
+        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(r => r.owner == this); }
     }
 
     public sealed class Coroutine
