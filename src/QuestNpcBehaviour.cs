@@ -73,6 +73,7 @@ public class QuestNPCBehaviour : NPCBehaviour
         if(npcQuest.GetQuestState() == Quest.State.TurnedIn && nextQuest != null)
         {
             npcQuest = nextQuest;
+            nextQuest = QuestManager.instance.GetQuest(npcQuest.linkQuest.Trim());
         }
     }
 

@@ -309,6 +309,10 @@ public class JobTests
         Assert.Equal("Good work. Come back tomorrow.", Play.Talk("Smith")[0]);
         Assert.Equal(Quest.State.Start, Play.Quest("Smith's Errand").GetQuestState());
         Assert.Equal("170G", Play.Text("Gold"));
+
+        Play.Touch("Ring");
+        Assert.Equal("My ring! Here, a potion for you.", Play.Talk("Anna")[0]);
+        Assert.Equal("Would you take this letter to Smith?", Play.Talk("Anna")[0]);
     }
 
     [Fact]
