@@ -109,7 +109,11 @@ public static class Scenes
         var menu = Menu(resume.gameObject);
         menu.eSystem.gameObject.AddComponent<UIControls>();
         resume.onClick.AddCall(menu, "PauseControl");
-        Build.Button("PauseQuit", pause.transform, menu, "LoadNewScene", "MainMenu");
+        Build.Button("PauseQuit", pause.transform, menu, "ShowQuitMenu", false);
+        var quit = Panel("QuitPanel", pause.transform.parent, "ShowOnQuit");
+        Build.Label("QuitText", quit.transform, "Quit to the main menu?");
+        Build.Button("QuitYes", quit.transform, menu, "LoadNewScene", "MainMenu");
+        Build.Button("QuitNo", quit.transform, menu, "HideQuitMenu", false);
 
         Player();
         Build.Object("Fader", null, typeof(FadingScript));

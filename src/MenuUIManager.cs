@@ -257,6 +257,10 @@ public class MenuUIManager : MonoBehaviour
 				Time.timeScale = 1.0f;
 			
 				ShowPaused (false);
+				// The quit confirmation that the pause menu may have opened closes with it.
+				foreach (GameObject g in quitObjects) {
+					g.SetActive (false);
+				}
 			}
 		}
 	}

@@ -94,6 +94,13 @@ public class JobTests
         Play.Press("Jump");
         Play.Press("Jump");
         Assert.False(PlayerUIManager.instance.GetTextBoxActive());
+
+        Play.Press("Cancel");
+        Play.Click("PauseQuit");
+        Assert.NotNull(Play.Find("QuitPanel"));
+        Play.Press("Cancel");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(Play.Find("QuitPanel"));
     }
 
     [Fact]
