@@ -124,6 +124,7 @@ public static class Scenes
         var player = Build.Object("Player", 0f, 0f, typeof(Animator), typeof(CircleCollider2D), typeof(PlayerBehaviour), typeof(ComboManager));
         player.tag = "Player";
         player.GetComponent<Animator>().events["Throw"] = "Shoot";
+        player.GetComponent<Animator>().lengths["Slash"] = 0.25f;
         var behaviour = player.GetComponent<PlayerBehaviour>();
         behaviour.characterName = "Hero";
         behaviour.walkSpeed = 3f;

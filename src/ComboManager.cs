@@ -45,6 +45,9 @@ public class ComboManager : MonoBehaviour
             {
                 // Play the correct animation for the button pressed
                 animator.Play(attack.stateName);
+                // Play takes effect at the animator's next update; updating it now makes the
+                // attack's state the current one.
+                animator.Update(0f);
                 // Calculate a random damage between the min and max damage
                 int rndNum = Random.Range(attack.minDamage, attack.maxDamage);
                 // Integer Random.Range excludes the max, so minDamage 5 and maxDamage 10 give 5 to

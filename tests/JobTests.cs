@@ -160,6 +160,11 @@ public class JobTests
         Assert.InRange(charge.GetCurrentStamina(), 8.9f, 9.2f);
         Play.Press("Fire2");
         Assert.False(animator.GetCurrentAnimatorStateInfo(0).IsName("Spin"));
+
+        Play.Press("Fire1");
+        Play.Frames(20);
+        Play.Press("Fire2");
+        Assert.False(animator.GetCurrentAnimatorStateInfo(0).IsName("Spin"));
     }
 
     [Fact]

@@ -53,23 +53,35 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        // Host hooks: the state the animator rests in, how long a played state lasts, and the
-        // animation events (a state's method, sent to the object when the state plays); the
-        // parameters and the current state are read back.
+        // Host hooks: the state the animator rests in, how long a played state lasts (lengths
+        // for a state of its own length), and the animation events (a state's method, sent to the
+        // object when the state plays); the parameters and the current state are read back.
         public string defaultState = "Idle";
         public float stateLength = 0.5f;
+        public readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
         public readonly Dictionary<string, string> events = new Dictionary<string, string>();
         public readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
-        string playing;
+        string playing, pending;
         float playedAt;
 
+        // The state starts at the animator's next update.
         public void Play(string stateName)
         {
-            playing = stateName;
-            playedAt = Time.time;
+            pending = stateName;
             string method;
             if (events.TryGetValue(stateName, out method)) gameObject.SendMessage(method);
         }
+
+        // The engine updates every animator after the scripts' Update.
+        public void Update(float deltaTime)
+        {
+            if (pending == null) return;
+            playing = pending;
+            pending = null;
+            playedAt = Time.time;
+        }
+
+        float Length(string state) { float length; return lengths.TryGetValue(state, out length) ? length : stateLength; }
 
         public void SetBool(string name, bool value) { parameters[name] = value ? 1f : 0f; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
@@ -82,12 +94,12 @@ namespace UnityEngine
         {
             get
             {
-                if (playing != null && Time.time - playedAt >= stateLength) playing = null;
+                if (playing != null && Time.time - playedAt >= Length(playing)) playing = null;
                 return playing ?? defaultState;
             }
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(currentState, stateLength); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(currentState, Length(currentState)); }
     }
 
     public struct AnimatorStateInfo

@@ -39,6 +39,7 @@ namespace UnityEngine
             ForEachScript(m => m.started, m => Send(m, "Update"));
             foreach (var c in coroutines.ToArray())
                 if (coroutines.Contains(c) && c.frame < frameCount && Time.time >= c.until) Step(c);
+            foreach (var a in Object.FindObjectsOfType<Animator>()) a.Update(Time.deltaTime);
             ForEachScript(m => m.started, m => Send(m, "LateUpdate"));
 
             var due = doomed.FindAll(d => d.Value <= Time.time);
