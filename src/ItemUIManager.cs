@@ -38,6 +38,10 @@ public class ItemUIManager : MonoBehaviour
             //loop through all current items in player's possession
             foreach (KeyValuePair<string, int> item in ItemManager.instance.imData.currentItems)
             {
+                // Entries past the last slot are not shown.
+                if (index >= inventorySlots.Length)
+                    break;
+
                 //the needed values
                 inventorySlots[index].quantity = item.Value;
                 string keyItemName = string.Empty;
