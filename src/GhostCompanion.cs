@@ -104,6 +104,9 @@ public class GhostCompanion : BaseCharacterBehaviour
         if (collision.gameObject.tag == "Enemy")
         {
             enemiesInRange.Remove(collision.gameObject);
+            // An enemy that leaves the range is no longer the target.
+            if (collision.gameObject == target)
+                target = null;
         }
     }
 

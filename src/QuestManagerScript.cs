@@ -77,7 +77,7 @@ public class QuestManager : MonoBehaviour
             if (node.Attributes["timer"] != null)
             {
                 float tempTimer;
-                tempTimer = float.Parse(RetrieveValue(node, "timer"));
+                tempTimer = float.Parse(RetrieveValue(node, "timer"), System.Globalization.CultureInfo.InvariantCulture);
                 CreateTimer(tempName, tempReqs, tempDescription, tempTimer, tempRewards, tempRestart, tempLink, tempPreRq);
             }
             //create quest

@@ -36,7 +36,7 @@ public static class SaveLoadManager
         if (File.Exists(Application.persistentDataPath + "/save.sv"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/save.sv", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/save.sv", FileMode.Open);
 
             //unserialize on the file
             saveSlot = bf.Deserialize(file) as GameState;
