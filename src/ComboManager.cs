@@ -49,10 +49,9 @@ public class ComboManager : MonoBehaviour
                 // attack's state the current one.
                 animator.Update(0f);
                 // Calculate a random damage between the min and max damage
-                int rndNum = Random.Range(attack.minDamage, attack.maxDamage);
                 // Integer Random.Range excludes the max, so minDamage 5 and maxDamage 10 give 5 to
                 // 9.
-                PlayerBehaviour.instance.playerData.damage = rndNum;
+                PlayerBehaviour.instance.playerData.damage = Random.Range(attack.minDamage, attack.maxDamage);
                 PlayerUIManager.instance.chargeBar.DecreaseCharge(attack.staminaCost);
 
                 AudioManager.sfx.PlayOneShot(attack.sfxSound);

@@ -121,9 +121,7 @@ public class DialogueManager : MonoBehaviour
 
         #endregion
 
-        string[] newLines = line.Trim().Split('\n');
-
-        dialogueLines = newLines;
+        dialogueLines = line.Trim().Split('\n');
     }
 
 #endregion

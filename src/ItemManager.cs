@@ -114,17 +114,13 @@ public class ItemManager : MonoBehaviour
         //loop through each line
         foreach (XmlNode node in itemList)
         {
-            string _name;
-            int _price;
-            string _dialogue;
-
             //lookup attributes and retrieve value
-            _name = RetrieveValue(node, "name");
+            string _name = RetrieveValue(node, "name");
             // int.Parse throws on a missing or non-numeric price, which stops loading of every
             // later item.
-            _price = int.Parse(RetrieveValue(node, "price"));
+            int _price = int.Parse(RetrieveValue(node, "price"));
             // The element's inner text serves as the item's message.
-            _dialogue = node.InnerText;
+            string _dialogue = node.InnerText;
 
             //create item
             CreateItem(_name, _price, _dialogue);
@@ -139,19 +135,13 @@ public class ItemManager : MonoBehaviour
         //loop through each line
         foreach (XmlNode node in potionList)
         {
-            string _name;
-            int _price;
-            string _dialogue;
-            string _type;
-            int _modifier;
-
-            _name = RetrieveValue(node, "name");
-            _price = int.Parse(RetrieveValue(node, "price"));
-            _dialogue = node.InnerText;
-            _type = RetrieveValue(node, "type");
+            string _name = RetrieveValue(node, "name");
+            int _price = int.Parse(RetrieveValue(node, "price"));
+            string _dialogue = node.InnerText;
+            string _type = RetrieveValue(node, "type");
             // A missing modifier attribute throws here rather than falling back to the parameter
             // default of 0.
-            _modifier = int.Parse(RetrieveValue(node, "modifier"));
+            int _modifier = int.Parse(RetrieveValue(node, "modifier"));
 
             //create potion
             CreatePotion(_name, _price, _dialogue, _type, _modifier);
@@ -163,8 +153,7 @@ public class ItemManager : MonoBehaviour
     {
         Item _item = new Item(_name, _price, _msg);
         //set the item's sprite
-        string spritePath = "Sprites/" + _item.itemName;
-        _item.itemSprite = Resources.Load<Sprite>(spritePath);
+        _item.itemSprite = Resources.Load<Sprite>("Sprites/" + _item.itemName);
 
         masterItemList.Add(_item);
     }
@@ -173,8 +162,7 @@ public class ItemManager : MonoBehaviour
     {
         Potion _potion = new Potion(_name, _price, _msg, _modifierName, _modifier); //type can be passed on in the constructor
         //set the potion's sprite
-        string spritePath = "Sprites/" + _potion.itemName;
-        _potion.itemSprite = Resources.Load<Sprite>(spritePath);
+        _potion.itemSprite = Resources.Load<Sprite>("Sprites/" + _potion.itemName);
 
         masterItemList.Add(_potion);
     }
@@ -198,8 +186,7 @@ public class ItemManager : MonoBehaviour
         {
             if (item.Value > 0)
             {
-                string itemName = item.Key;
-                QuestManager.instance.UpdateQuest(itemName, true);
+                QuestManager.instance.UpdateQuest(item.Key, true);
             }
         }
     }

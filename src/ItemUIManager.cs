@@ -44,12 +44,10 @@ public class ItemUIManager : MonoBehaviour
 
                 //the needed values
                 inventorySlots[index].quantity = item.Value;
-                string keyItemName = string.Empty;
 
                 if (item.Value > 0) //only instantiate if there is an item
                 {
-                    keyItemName = item.Key; //getting the name
-                    inventorySlots[index].item = ItemManager.instance.GetItem(keyItemName); //getting the item
+                    inventorySlots[index].item = ItemManager.instance.GetItem(item.Key); //getting the item
                     // Only held items take up a slot, so slots fill in dictionary order with no
                     // gaps.
                     index++; //move to next slot

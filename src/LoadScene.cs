@@ -125,7 +125,7 @@ public class LoadScene : MonoBehaviour
         {
             if (slider != null)
             {
-                Destroy(slider.gameObject); //destroy the slider object
+                Destroy(slider); //destroy the slider object
             }
 
         }

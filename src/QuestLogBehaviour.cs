@@ -16,9 +16,8 @@ public class QuestLogBehaviour : MonoBehaviour
         questName.text = quest.name;
         progressLog.text = quest.LogMessage();
 
-        if (quest is TimerQuest)
+        if (quest is TimerQuest timerQuest)
         {
-            TimerQuest timerQuest = (TimerQuest)quest;
             StartCoroutine(UpdateTimerLog(timerQuest));
         }
     }

@@ -55,18 +55,15 @@ public class QuestManager : MonoBehaviour
         //XML Contents
         foreach (XmlNode node in docNodes)
         {
-            string tempName;
-            bool tempRestart;
-            Description tempDescription;
-            tempDescription = new Description();
+            Description tempDescription = new Description();
             List<Requirement> tempReqs = new List<Requirement>();
             List<Reward> tempRewards = new List<Reward>();
             List<string> tempPreRq = new List<string>();
             string tempLink = string.Empty;
 
             //Grab variables
-            tempName = RetrieveValue(node, "name");
-            tempRestart = GetBool(RetrieveValue(node, "restart"));
+            string tempName = RetrieveValue(node, "name");
+            bool tempRestart = GetBool(RetrieveValue(node, "restart"));
 
 
 
@@ -76,8 +73,7 @@ public class QuestManager : MonoBehaviour
             //create a timer quest
             if (node.Attributes["timer"] != null)
             {
-                float tempTimer;
-                tempTimer = float.Parse(RetrieveValue(node, "timer"), System.Globalization.CultureInfo.InvariantCulture);
+                float tempTimer = float.Parse(RetrieveValue(node, "timer"), System.Globalization.CultureInfo.InvariantCulture);
                 CreateTimer(tempName, tempReqs, tempDescription, tempTimer, tempRewards, tempRestart, tempLink, tempPreRq);
             }
             //create quest
@@ -102,14 +98,12 @@ public class QuestManager : MonoBehaviour
 
     void CreateTimer(string _name, List<Requirement> _requirements, Description _description, float _timer, List<Reward> _rewards, bool _restart, string _linkQuest = null, List<string> _prequests = null)
     {
-        TimerQuest _tempQuest = new TimerQuest(_name, _requirements, _description, _timer, _rewards, _restart, _linkQuest, _prequests);
-        qmData.availableQuestList.Add(_tempQuest);
+        qmData.availableQuestList.Add(new TimerQuest(_name, _requirements, _description, _timer, _rewards, _restart, _linkQuest, _prequests));
     }
 
     void CreateQuest(string _name, List<Requirement> _requirements, Description _description, List<Reward> _rewards, bool _restart, string _linkQuest = null, List<string> _prequests = null)
     {
-        Quest _tempQuest = new Quest(_name, _requirements, _description, _rewards, _restart, _linkQuest, _prequests);
-        qmData.availableQuestList.Add(_tempQuest);
+        qmData.availableQuestList.Add(new Quest(_name, _requirements, _description, _rewards, _restart, _linkQuest, _prequests));
     }
 
 
