@@ -38,17 +38,17 @@ public class GhostCompanion : BaseCharacterBehaviour
 
     protected override void Movement()
     {
-        var tempX = Input.GetAxis("Horizontal");
-        var tempY = Input.GetAxis("Vertical");
+        var horizontal = Input.GetAxis("Horizontal");
+        var vertical = Input.GetAxis("Vertical");
 
-        var movement = new Vector3(tempX, tempY);
+        var movement = new Vector3(horizontal, vertical);
 
         // Facing only updates while there is input, so when idle the ghost keeps its last
         // direction.
         if (movement.magnitude != 0)
         {
-            animator.SetFloat("xPos", tempX);
-            animator.SetFloat("yPos", tempY);
+            animator.SetFloat("xPos", horizontal);
+            animator.SetFloat("yPos", vertical);
         }
     }
 

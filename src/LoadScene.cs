@@ -85,11 +85,11 @@ public class LoadScene : MonoBehaviour
             // A locked doorway starts disabled and opens only when the quest exists and is in
             // exactly the chosen state; the check runs only at Start.
             entranceCollider.enabled = false;
-            Quest _cQuest = QuestManager.instance.GetQuest(questName);
+            Quest lockQuest = QuestManager.instance.GetQuest(questName);
 
-            if (_cQuest != null)
+            if (lockQuest != null)
             {
-                if (_cQuest.GetQuestState() == questState) //if the conditions are met, open the entrance
+                if (lockQuest.GetQuestState() == questState) //if the conditions are met, open the entrance
                 {
                     entranceCollider.enabled = true;
                 }

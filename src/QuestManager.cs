@@ -58,7 +58,7 @@ public class QuestManager : MonoBehaviour
             Description tempDescription = new Description();
             List<Requirement> tempReqs = new List<Requirement>();
             List<Reward> tempRewards = new List<Reward>();
-            List<string> tempPreRq = new List<string>();
+            List<string> tempPrequests = new List<string>();
             string tempLink = string.Empty;
 
             //Grab variables
@@ -68,18 +68,18 @@ public class QuestManager : MonoBehaviour
 
 
             //Looking into XML child nodes
-            SetChildNodeValues(node, ref tempDescription, ref tempReqs, ref tempRewards, ref tempLink, ref tempPreRq);
+            SetChildNodeValues(node, ref tempDescription, ref tempReqs, ref tempRewards, ref tempLink, ref tempPrequests);
 
             //create a timer quest
             if (node.Attributes["timer"] != null)
             {
                 float tempTimer = float.Parse(RetrieveValue(node, "timer"), System.Globalization.CultureInfo.InvariantCulture);
-                CreateTimer(tempName, tempReqs, tempDescription, tempTimer, tempRewards, tempRestart, tempLink, tempPreRq);
+                CreateTimer(tempName, tempReqs, tempDescription, tempTimer, tempRewards, tempRestart, tempLink, tempPrequests);
             }
             //create quest
             else
             {
-                CreateQuest(tempName, tempReqs, tempDescription, tempRewards, tempRestart, tempLink, tempPreRq);
+                CreateQuest(tempName, tempReqs, tempDescription, tempRewards, tempRestart, tempLink, tempPrequests);
             }
 
 

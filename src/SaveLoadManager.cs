@@ -21,7 +21,7 @@ public static class SaveLoadManager
         saveSlot.chestData = ChestBehaviour.chestData;
         
 
-        //BinaryFormmatter manipulate binary
+        //BinaryFormatter manipulate binary
         BinaryFormatter bf = new BinaryFormatter();
         //open file in the persistent data path
         FileStream file = File.Create(Application.persistentDataPath + "/save.sv");
